@@ -184,7 +184,7 @@ public class Logo_JS : MonoBehaviour
 			Transform loading = GameObject.Find("Loading").transform;		
 			while (!asyn.isDone)
 			{
-				loading.localScale = new Vector3((loading.localScale.x + asyn.progress), loading.localScale.y, loading.localScale.z);
+				loading.localScale = new Vector3(asyn.progress, loading.localScale.y, loading.localScale.z);
 				yield return null;
 			}
 		}

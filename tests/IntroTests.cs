@@ -77,7 +77,7 @@ public class IntroTests
 		Assert.Equal("Main", Application.loadedLevelName);
 		Assert.Equal(1, Time.timeScale);
 		Assert.Equal(0.02f, Time.fixedDeltaTime);
-		Assert.Equal(loadingBar, loading.transform.localScale.x > 1);
+		Assert.Equal(loadingBar, loading.transform.localScale.x < 1);
 	}
 
 	[Fact]
