@@ -167,7 +167,7 @@ public class Logo_JS : MonoBehaviour
 
 	public IEnumerator GoToMain()
 	{
-		if ((bool) GameObject.Find ("LoadScenesFromAssetBundles") || GameObject.Find ("LoadFromOBB")) {
+		if (GameObject.Find ("LoadScenesFromAssetBundles") || GameObject.Find ("LoadFromOBB")) {
 			while (!scenesLoaded) {
 				yield return null;
 			}
